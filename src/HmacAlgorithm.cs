@@ -5,7 +5,9 @@
 using System;
 using System.Security.Cryptography;
 
+using EPiServer.Social.Common.Rest.Configuration;
 using EPiServer.Social.Common.Rest.Contracts;
+using Microsoft.Extensions.Options;
 
 namespace EPiServer.Social.Common.Rest
 {
@@ -15,6 +17,14 @@ namespace EPiServer.Social.Common.Rest
         {
             ApplicationId = applicationId;
             ApplicationSecret = applicationSecret;
+        }
+
+        /// <summary>
+        /// Takes the application id and secret from the configured options.
+        /// </summary>
+        public HmacAlgorithm(IOptions<SocialOptions> options)
+            : this(options.Value.Authentication.ApplicationId, options.Value.Authentication.Secret)
+        {
         }
 
         public string ApplicationId { get; private set; }
