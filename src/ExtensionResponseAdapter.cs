@@ -1,7 +1,7 @@
 /*
  * Rebuilds an extension object from a response by resolving its stored qualified type name to a
- * Type. The data and that type are then handed to the data adapter. Resolved types are kept in a
- * process-wide cache keyed by the exact name string.
+ * Type. The data and that type are then handed to the data adapter, unless that type is not the
+ * requested one. Resolved types are kept in a process-wide cache keyed by the exact name string.
  */
 using EPiServer.Social.Common.Rest.Contracts;
 
@@ -33,6 +33,12 @@ namespace EPiServer.Social.Common.Rest
         public TExtension AdaptFromExtensionResponse<TExtension>(ExtensionResponse extensionResponse) where TExtension : class
         {
             Type extensionType = GetExtensionType(extensionResponse.QualifiedType);
+
+            // A stored type that is not a TExtension gives null without being built.
+            if (extensionType != null && !typeof(TExtension).IsAssignableFrom(extensionType))
+            {
+                return null;
+            }
 
             return dataAdapter.AdaptToExtensionData<TExtension>(extensionResponse.Data, extensionType);
         }

@@ -20,6 +20,13 @@ public class SelfReferencing
     public SelfReferencing Self => this;
 }
 
+public class Unrelated
+{
+    public static int Built;
+
+    public Unrelated() => Built++;
+}
+
 public class ExtensionAdapterTests
 {
     [Fact]
@@ -35,6 +42,10 @@ public class ExtensionAdapterTests
 
         var detailed = Assert.IsType<DetailedReview>(review);
         Assert.Equal(("Good", 4, "Long"), (detailed.Title, detailed.Rating, detailed.Body));
+
+        response.QualifiedType = typeof(Unrelated).AssemblyQualifiedName;
+        Assert.Null(new ExtensionResponseAdapter().AdaptFromExtensionResponse<Review>(response));
+        Assert.Equal(0, Unrelated.Built);
     }
 
     [Fact]
