@@ -16,11 +16,6 @@ namespace EPiServer.Social.Common.Rest
 {
     public abstract class ResponseMessageHandler
     {
-        /// <summary>
-        /// 429 is the HTTP Too Many Requests status.
-        /// </summary>
-        private const HttpStatusCode TooManyRequestsStatusCode = (HttpStatusCode)429;
-
         protected readonly ResponseMessageAdapter responseMessageAdapter;
 
         public ResponseMessageHandler()
@@ -42,7 +37,7 @@ namespace EPiServer.Social.Common.Rest
                         RequestEntityTooLarge();
                         break;
 
-                    case TooManyRequestsStatusCode:
+                    case HttpStatusCode.TooManyRequests:
                         TooManyRequests(response);
                         break;
 
