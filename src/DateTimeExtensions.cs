@@ -8,18 +8,11 @@ namespace EPiServer.Social.Common.Rest
 {
     public static class DateTimeExtensions
     {
-        private static readonly DateTime UnixEpoch;
-
-        static DateTimeExtensions()
-        {
-            UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        }
-
         public static ulong AsMillisecondsFromUnixEpoch(this DateTime dateTime)
         {
             // The subtraction ignores DateTimeKind, and a date before 1970 gives a negative count
             // that Convert.ToUInt64 rejects with an OverflowException.
-            return Convert.ToUInt64((dateTime - UnixEpoch).TotalMilliseconds);
+            return Convert.ToUInt64((dateTime - DateTime.UnixEpoch).TotalMilliseconds);
         }
     }
 }
