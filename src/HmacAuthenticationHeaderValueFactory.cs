@@ -24,7 +24,6 @@ namespace EPiServer.Social.Common.Rest
 
         public async Task<AuthenticationHeaderValue> CreateAsync(HttpRequestMessage request)
         {
-            var appId = hmacAlgorithm.ApplicationId;
             // The timestamp and nonce are generated once and used in both the signed message and
             // the header, so the two always match.
             var timestamp = hmacAlgorithm.GenerateTimestamp();
@@ -33,19 +32,18 @@ namespace EPiServer.Social.Common.Rest
             var hmacMessage = await BuildHmacMessage(request.Content, timestamp, nonce, request.Method, request.RequestUri, hmacAlgorithm.ApplicationId).ConfigureAwait(false);
             var signature = hmacAlgorithm.ComputeSignature(hmacMessage);
 
-            return CreateHeaderValue(appId, timestamp, nonce, signature);
+            return CreateHeaderValue(hmacAlgorithm.ApplicationId, timestamp, nonce, signature);
         }
 
-        private async Task<HmacMessage> BuildHmacMessage(HttpContent body, ulong timestamp, string nonce, HttpMethod requestMethod, Uri requestUri, string applicationID)
+        private async Task<HmacMessage> BuildHmacMessage(HttpContent body, ulong timestamp, string nonce, HttpMethod requestMethod, Uri requestUri, string applicationId)
         {
-            var hmacMessage = new HmacMessage();
             // A request without content is signed over an empty byte array; otherwise the body is
             // read here, before the pipeline sends the request.
             var bodyBytes = body == null ? new byte[0] : await body.ReadAsByteArrayAsync().ConfigureAwait(false);
 
             // The body bytes are signed exactly as read, so the content must not change after the
             // header is built.
-            return hmacMessage.AddTenantId(applicationID)
+            return new HmacMessage().AddTenantId(applicationId)
                 .AddNonce(nonce)
                 .AddRequestMethod(requestMethod.Method)
                 .AddRequestUri(requestUri)
