@@ -44,7 +44,7 @@ namespace EPiServer.Social.Common.Rest
             // For an ascending known field mapped to "created" and a descending unknown field
             // score, the result is "+created,-~score". An empty sequence gives "", and a null rule
             // in the sequence throws ArgumentNullException from the single-rule overload.
-            return string.Join(SortRuleDelimiter, sortRules.Select<SortInfo, string>(Adapt));
+            return string.Join(SortRuleDelimiter, sortRules.Select(Adapt));
         }
 
         public string Adapt(SortInfo sortRule)
